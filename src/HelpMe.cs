@@ -318,7 +318,7 @@ public class HelpMe
 				builtinResult = (Vector2[])retVal.ToBuiltin(typeof(Vector2));
 				break;
 			}
-			float e2 = 5 * (int)err;
+			float e2 = 2 * (int)err;
 			if (e2 > -dy)
 			{
 				err = (int)(err - dy);

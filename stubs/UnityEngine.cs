@@ -76,11 +76,6 @@ namespace UnityEngine
 	{
 		internal GameObject owner;
 
-		public GameObject gameObject
-		{
-			get { return this.owner; }
-		}
-
 		public Transform transform
 		{
 			get { return this.owner.transform; }
@@ -131,12 +126,12 @@ namespace UnityEngine
 
 		public Transform Find(string name)
 		{
-			return this.children.Find(child => child.gameObject.name == name);
+			return this.children.Find(child => child.owner.name == name);
 		}
 
 		public IEnumerator GetEnumerator()
 		{
-			return this.children.ToList().GetEnumerator();
+			return this.children.GetEnumerator();
 		}
 	}
 
@@ -272,7 +267,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original)
 		{
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-			Copy(original is Component c ? c.gameObject : (GameObject)original, copies);
+			Copy(original is Component c ? c.owner : (GameObject)original, copies);
 			foreach (KeyValuePair<Object, Object> pair in copies)
 			{
 				for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType)
@@ -284,7 +279,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (Object copy in copies.Values.ToArray())
+			foreach (Object copy in copies.Values)
 			{
 				if (copy is Component component)
 					Wake(component);
@@ -304,7 +299,7 @@ namespace UnityEngine
 				copies[c] = k;
 			}
 			foreach (Transform child in source.transform)
-				Copy(child.gameObject, copies).transform.parent = copy.transform;
+				Copy(child.owner, copies).transform.parent = copy.transform;
 			return copy;
 		}
 

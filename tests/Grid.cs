@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -82,7 +83,15 @@ static class Grid
 	/// </summary>
 	public static string Cell(Game game, int x, int y)
 	{
-		return Scene.Screen(game).Split('\n')[3 - y].Split(' ', StringSplitOptions.RemoveEmptyEntries)[x];
+		return Cells(game)[(3 - y) * 4 + x];
+	}
+
+	/// <summary>
+	/// The screen's grid cells, row 3 first.
+	/// </summary>
+	public static string[] Cells(Game game)
+	{
+		return Scene.Screen(game).Split('\n').Take(4).SelectMany(row => row.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
 	}
 
 	/// <summary>

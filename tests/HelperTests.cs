@@ -116,7 +116,7 @@ public class HelperTests
 		HelpMe.Render(root, false);
 		Assert.Equal(new[] { false, false, true, false }, new[] { root.renderer.enabled, a.enabled, a1.enabled, b1.enabled });
 
-		Pointer pointer = b.gameObject.AddComponent<Pointer>();
+		Pointer pointer = new GameObject("Pointer").AddComponent<Pointer>();
 		HelpMe.Enable(pointer, false);
 		Assert.False(pointer.enabled);
 	}

@@ -9,21 +9,16 @@ using Xunit;
 /// </summary>
 public class JobTests
 {
-	static string[] Cells(Game game)
-	{
-		return Scene.Screen(game).Split('\n').Take(4).SelectMany(row => row.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
-	}
-
 	static string Hole(Game game)
 	{
-		return Cells(game).Single(cell => cell.StartsWith("O"));
+		return Grid.Cells(game).Single(cell => cell.StartsWith("O"));
 	}
 
 	[Fact]
 	public void TheGameStartsWithTenTilesAndOneHole()
 	{
 		Game game = Grid.Started(1);
-		string[] tiles = Cells(game).Where(cell => cell != ".").ToArray();
+		string[] tiles = Grid.Cells(game).Where(cell => cell != ".").ToArray();
 		Assert.Equal(10, tiles.Length);
 		Assert.Equal(new[] { "O1" }, tiles.Where(cell => cell.StartsWith("O")));
 		Assert.All(tiles.Where(cell => cell != "O1"), cell => Assert.Contains(cell, new[] { "1", "2", "3*" }));
@@ -46,7 +41,7 @@ public class JobTests
 		Assert.Equal("O2", Grid.Cell(game, 2, 0));
 		Assert.Equal("2", Grid.Cell(game, 1, 1));
 		Assert.Equal(".", Grid.Cell(game, 2, 1));
-		Assert.Equal(4, Cells(game).Count(cell => cell != "."));
+		Assert.Equal(4, Grid.Cells(game).Count(cell => cell != "."));
 		Assert.Single(Enumerable.Range(0, 4), y => Grid.Cell(game, 3, y) != ".");
 		Assert.StartsWith("moves 1  score 0", Grid.Texts(game));
 
@@ -87,7 +82,7 @@ public class JobTests
 			"1 1 1 2",
 			"1 1 1 2");
 		Scene.Press("up");
-		Assert.DoesNotContain(Cells(game), cell => cell.StartsWith("O"));
+		Assert.DoesNotContain(Grid.Cells(game), cell => cell.StartsWith("O"));
 		Scene.Press("right");
 		Assert.Equal("O7", Hole(game));
 		Assert.Contains("O7", Enumerable.Range(0, 4).Select(y => Grid.Cell(game, 0, y)));
@@ -106,9 +101,9 @@ public class JobTests
 		game.moves = 98;
 		Scene.Press("left");
 		Assert.Equal("^", Grid.Cell(game, 0, 3));
-		Assert.Single(Cells(game), cell => "^<v>".Contains(cell));
+		Assert.Single(Grid.Cells(game), cell => "^<v>".Contains(cell));
 		Scene.Press("right");
-		Assert.Equal(2, Cells(game).Count(cell => "^<v>".Contains(cell)));
+		Assert.Equal(2, Grid.Cells(game).Count(cell => "^<v>".Contains(cell)));
 
 		Grid.Lay(game,
 			"-1 . . .",
@@ -176,7 +171,7 @@ public class JobTests
 		Assert.EndsWith("lost", Grid.Texts(game));
 		Scene.Press("left");
 		Assert.Equal("moves 0  score 0  best 42", Grid.Texts(game));
-		Assert.Equal(10, Cells(game).Count(cell => cell != "."));
+		Assert.Equal(10, Grid.Cells(game).Count(cell => cell != "."));
 	}
 
 	[Fact]

@@ -327,7 +327,10 @@ public class Game : MonoBehaviour
 							tile.hideAfterMove = true;
 							newSquare.tile = null;
 							if (tile.arrowRender.enabled)
+							{
 								numArrows--;
+								saved++;
+							}
 
 							break;
 						case MoveResult.HOLE:
@@ -344,7 +347,7 @@ public class Game : MonoBehaviour
 						nn++;
 					if (newSquare.value == 2)
 						nn2++;
-					if(newSquare.value % 3 == 0)
+					if(newSquare.value > 0 && newSquare.value % 3 == 0)
 						nn3++;
 
 					if (newSquare.value == -5)
@@ -590,7 +593,6 @@ public class Game : MonoBehaviour
 						s1.moveResult = MoveResult.FLY;
 						s1.moveTo = aVec + moveDir * 2.5f;
 						o.angered = true;
-						saved++;
 						o.numbersMoved++;
 					}
 					else if (s1.value == -5)

@@ -216,7 +216,7 @@ public class HelpMe
 		// pick.
 		while (((int)--i) != 0)
 		{
-			int j = (int)Mathf.Floor(UnityEngine.Random.value * ((int)i + 1));
+			int j = UnityEngine.Random.Range(0, (int)i + 1);
 			object tempi = myArray[i];
 			object tempj = myArray[j];
 			myArray[i] = tempj;

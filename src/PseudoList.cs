@@ -91,7 +91,7 @@ public class PseudoList
 		}
 		while (((int)--i) != 0)
 		{
-			int j = (int)Mathf.Floor(UnityEngine.Random.value * ((int)i + 1));
+			int j = UnityEngine.Random.Range(0, (int)i + 1);
 			object tempi = this.list[i];
 			object tempj = this.list[j];
 			this.list[i] = tempj;

@@ -204,6 +204,7 @@ public class Tile : MonoBehaviour
 			this.trans.position = Vector3.Lerp(startPos, endPos, Mathf.Sin(p));
 			if (this.shrinkOnMove)
 			{
+				p = Mathf.Clamp01(t / this.moveTime);
 				this.trans.localScale = new Vector3(1f - p, 1f - p, 1f - p);
 				this.SetAlpha(1f - p);
 			}

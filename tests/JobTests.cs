@@ -35,7 +35,13 @@ public class JobTests
 			". . . .",
 			". . 2 .",
 			"1 2 . O1");
-		Scene.Press("left");
+		// The merging tile shrinks as it moves and never turns inside out.
+		Engine.Frame(Scene.Step, "left");
+		for (float t = 0; t < 2f; t += Scene.Step)
+		{
+			Engine.Frame(Scene.Step);
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Tile>(), tile => tile.transform.localScale.x < 0);
+		}
 		Assert.Equal("3*", Grid.Cell(game, 0, 0));
 		Assert.Equal(".", Grid.Cell(game, 1, 0));
 		Assert.Equal("O2", Grid.Cell(game, 2, 0));

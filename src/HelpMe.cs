@@ -112,7 +112,7 @@ public class HelpMe
 	/// </summary>
 	public static void Render(Transform what, bool flag)
 	{
-	    System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(@what);
+	    System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(what);
 	    while (enumerator.MoveNext())
 		{
 			object item = enumerator.Current;
@@ -132,9 +132,9 @@ public class HelpMe
 				UnityRuntimeServices.Update(enumerator, t);
 			}
 		}
-		if (@what.renderer)
+		if (what.renderer)
 		{
-			@what.renderer.enabled = flag;
+			what.renderer.enabled = flag;
 		}
 	}
 	/// <summary>
@@ -160,7 +160,7 @@ public class HelpMe
 	{
 		// An index at or past the end leaves the array untouched. Otherwise the swap is done in
 		// place on the same array.
-		if (((int)a) >= arr.length || ((int)b) >= arr.length)
+		if (a >= arr.length || b >= arr.length)
 		{
 			return arr;
 		}
@@ -208,15 +208,15 @@ public class HelpMe
 	public static UnityScript.Lang.Array Shuffle(UnityScript.Lang.Array myArray)
 	{
 		int i = myArray.length;
-		if (((int)i) == 0)
+		if (i == 0)
 		{
 			return myArray;
 		}
 		// Fisher-Yates in place: j is drawn from 0..i inclusive, and index 0 is never the outer
 		// pick.
-		while (((int)--i) != 0)
+		while (--i != 0)
 		{
-			int j = UnityEngine.Random.Range(0, (int)i + 1);
+			int j = UnityEngine.Random.Range(0, i + 1);
 			object tempi = myArray[i];
 			object tempj = myArray[j];
 			myArray[i] = tempj;
@@ -287,11 +287,11 @@ public class HelpMe
 	public static Vector2[] BreLineAlgorithm(int x0, int y0, int x1, int y1)
 	{
 		UnityScript.Lang.Array retVal = new UnityScript.Lang.Array();
-		float dx = Mathf.Abs((int)x1 - (int)x0);
-		float dy = Mathf.Abs((int)y1 - (int)y0);
+		float dx = Mathf.Abs(x1 - x0);
+		float dy = Mathf.Abs(y1 - y0);
 		int num;
 		int num2;
-		if (((int)x0) < ((int)x1))
+		if (x0 < x1)
 		{
 			num = 1;
 		}
@@ -299,7 +299,7 @@ public class HelpMe
 		{
 			num = -1;
 		}
-		if (((int)y0) < ((int)y1))
+		if (y0 < y1)
 		{
 			num2 = 1;
 		}
@@ -308,17 +308,15 @@ public class HelpMe
 			num2 = -1;
 		}
 		int err = (int)(dx - dy);
-		Vector2[] builtinResult;
 		// Exits only when the current point equals (x1,y1). Both end points are pushed.
-		while ((true))
+		while (true)
 		{
-			retVal.Push(new Vector2((int)x0, (int)y0));
-			if (((int)x0) == ((int)x1) && ((int)y0) == ((int)y1))
+			retVal.Push(new Vector2(x0, y0));
+			if (x0 == x1 && y0 == y1)
 			{
-				builtinResult = (Vector2[])retVal.ToBuiltin(typeof(Vector2));
-				break;
+				return (Vector2[])retVal.ToBuiltin(typeof(Vector2));
 			}
-			float e2 = 2 * (int)err;
+			float e2 = 2 * err;
 			if (e2 > -dy)
 			{
 				err = (int)(err - dy);
@@ -330,6 +328,5 @@ public class HelpMe
 				y0 += num2;
 			}
 		}
-		return builtinResult;
 	}
 }

@@ -45,7 +45,7 @@ public class PseudoList
 		// list must be non-empty, or the indexing throws.
 		object result = this.list[this.index];
 		this.index++;
-		if (((int)this.index) >= this.list.Length)
+		if (this.index >= this.list.Length)
 		{
 			this.Shuffle();
 			this.index = 0;
@@ -57,7 +57,7 @@ public class PseudoList
 	{
 		object[] temp = new object[this.objects.Length + 1];
 		int num = 0;
-		for (; ((int)num) < this.objects.Length; num++)
+		for (; num < this.objects.Length; num++)
 		{
 			temp[num] = this.objects[num];
 		}
@@ -74,7 +74,7 @@ public class PseudoList
 		int num = 0;
 		for (int i = 0; i < this.objects.Length; i++)
 		{
-			for (int j = 0; j < ((int)this.randomness); j++)
+			for (int j = 0; j < this.randomness; j++)
 			{
 				this.list[num] = this.objects[i];
 				num++;
@@ -85,13 +85,13 @@ public class PseudoList
 	public virtual void Shuffle()
 	{
 		int i = this.list.Length;
-		if (((int)i) == 0)
+		if (i == 0)
 		{
 			return;
 		}
-		while (((int)--i) != 0)
+		while (--i != 0)
 		{
-			int j = UnityEngine.Random.Range(0, (int)i + 1);
+			int j = UnityEngine.Random.Range(0, i + 1);
 			object tempi = this.list[i];
 			object tempj = this.list[j];
 			this.list[i] = tempj;

@@ -64,17 +64,15 @@ public class Tile : MonoBehaviour
 	{
 		coords = Game.CoordsToWorld(coords);
 		// The 0.51 offset matches the one in MoveToPos, so tiles placed and moved tiles line up.
-		float expr26 = coords.x + 0.51f;
-		coords.x = expr26;
-		float expr29 = coords.y + 0.51f;
-		coords.y = expr29;
+		coords.x += 0.51f;
+		coords.y += 0.51f;
 		this.trans.position = coords;
 	}
 	
 	public virtual void SetSquare(Square square)
 	{
 		// Unlinks the previous square only if it still points back to this tile.
-		if ((((@base != null) && ((Object)@base.tile == (Object)this))))
+		if (@base != null && @base.tile == this)
 		{
 			@base.tile = null;
 		}
@@ -92,9 +90,8 @@ public class Tile : MonoBehaviour
 
 		// Values of zero or below show no number.
 		this.text.text = (num <= 0f)?string.Empty:(num+string.Empty);
-		float factor;
 		// A value or hole value of 100 or more, or a negative hole value, uses the smaller text.
-		factor = ((num < 100 && num2 >= 0) && num2 < 100) ? 2f : 1.25f;
+		float factor = ((num < 100 && num2 >= 0) && num2 < 100) ? 2f : 1.25f;
 		this.text.scale = new Vector3(factor, factor, factor);
 		this.text.color = new Color(0f, 0f, 0f);
 		this.arrowRender.enabled = false;
@@ -193,10 +190,8 @@ public class Tile : MonoBehaviour
 		this.shaking = false;
 		float t = 0;
 		Vector3 startPos = this.transform.position;
-		float expr26 = endPos.x + 0.51f;
-		endPos.x = expr26;
-		float expr29 = endPos.y + 0.51f;
-		endPos.y = expr29;
+		endPos.x += 0.51f;
+		endPos.y += 0.51f;
 		while (t < this.moveTime)
 		{
 			// p is an angle of 0..π/2, so the sine eases the move out.

@@ -17,25 +17,15 @@ public class PseudoList
 	
 	private int index;
 
-	bool __firstpassInitialized;
 	public PseudoList()
 	{
-		if (!this.__firstpassInitialized)
-		{
-			this.__firstpassInitialized = true;
-			this.list = new object[0];
-			this.randomness = 1;
-		}
+		this.list = new object[0];
+		this.randomness = 1;
 		this.objects = new object[0];
 	}
 	public PseudoList(int randomness)
 	{
-		if (!this.__firstpassInitialized)
-		{
-			this.__firstpassInitialized = true;
-			this.list = new object[0];
-			this.randomness = 1;
-		}
+		this.list = new object[0];
 		this.objects = new object[0];
 		this.randomness = randomness;
 	}

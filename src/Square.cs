@@ -22,29 +22,20 @@ public class Square
 	
 	public int points;
 
-	bool __firstpassInitialized;
 	public Square()
 	{
-		if (!this.__firstpassInitialized)
-		{
-			this.__firstpassInitialized = true;
-			this.moveResult = MoveResult.NONE;
-			this.moveTo = new Vector2(0f, 0f);
-			this.points = -1;
-		}
+		this.moveResult = MoveResult.NONE;
+		this.moveTo = new Vector2(0f, 0f);
+		this.points = -1;
 		// Five wall flags; Tile reads only indices 1 to 4.
 		this.walls = new bool[5];
 		this.tile = null;
 	}
 	public Square(Square from)
 	{
-		if (!this.__firstpassInitialized)
-		{
-			this.__firstpassInitialized = true;
-			this.moveResult = MoveResult.NONE;
-			this.moveTo = new Vector2(0f, 0f);
-			this.points = -1;
-		}
+		this.moveResult = MoveResult.NONE;
+		this.moveTo = new Vector2(0f, 0f);
+		this.points = -1;
 		this.Copy(from);
 	}
 	

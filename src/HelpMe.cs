@@ -192,18 +192,17 @@ public class HelpMe
 	public static float GetDiffAngle(Vector2 one, Vector2 two)
 	{
 		Vector2 normalized = one - two;
-		// 57.29578 is 180/π. The result is the angle of one-two in degrees, in -180..180.
-		return Mathf.Atan2(normalized.y, normalized.x) * 57.29578f;
+		// The result is the angle of one-two in degrees, in -180..180.
+		return Mathf.Atan2(normalized.y, normalized.x) * Mathf.Rad2Deg;
 	}
 	public static Vector2 Vector(float magnitude, float angle)
 	{
-		// 0.017453292 is π/180.
-		float radAngle = angle * 0.017453292f;
+		float radAngle = angle * Mathf.Deg2Rad;
 		return new Vector2(Mathf.Cos(radAngle) * magnitude, Mathf.Sin(radAngle) * magnitude);
 	}
 	public static float GetAngle(Vector2 vec)
 	{
-		return Mathf.Atan2(vec.y, vec.x) * 57.29578f;
+		return Mathf.Atan2(vec.y, vec.x) * Mathf.Rad2Deg;
 	}
 	public static UnityScript.Lang.Array Shuffle(UnityScript.Lang.Array myArray)
 	{

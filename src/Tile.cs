@@ -195,7 +195,7 @@ public class Tile : MonoBehaviour
 		while (t < this.moveTime)
 		{
 			// p is an angle of 0..π/2, so the sine eases the move out.
-			float p = Mathf.Clamp01(t / this.moveTime) * 3.1415927f * 0.5f;
+			float p = Mathf.Clamp01(t / this.moveTime) * Mathf.PI * 0.5f;
 			this.trans.position = Vector3.Lerp(startPos, endPos, Mathf.Sin(p));
 			if (this.shrinkOnMove)
 			{

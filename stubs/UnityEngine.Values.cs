@@ -112,6 +112,10 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float PI = MathF.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 1f / Deg2Rad;
+
 		public static int Max(int a, int b)
 		{
 			return Math.Max(a, b);

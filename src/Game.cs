@@ -197,12 +197,12 @@ public class Game : MonoBehaviour
 	{
 		for (int i = 0; i < tileCache.Length; i++)
 		{
-			Tile j = tileCache[i];
-			if (!j.available)
+			Tile tile = tileCache[i];
+			if (!tile.available)
 				continue;
 
-			j.available = false;
-			return j;
+			tile.available = false;
+			return tile;
 		}
 		// This returns null when every pooled tile is in use.
 		Debug.LogError("RAN OUT OF TILES");
@@ -219,26 +219,26 @@ public class Game : MonoBehaviour
 		}
 
 		bool hit = false;
-		Vector2 vv = Vector2.zero;
+		Vector2 moveDir = Vector2.zero;
 
 		if (Input.GetKeyDown("left"))
 		{
-			vv = new Vector2(-1, 0);
+			moveDir = new Vector2(-1, 0);
 			hit = true;
 		}
 		else if (Input.GetKeyDown("right"))
 		{
-			vv = new Vector2(1, 0);
+			moveDir = new Vector2(1, 0);
 			hit = true;
 		}
 		else if (Input.GetKeyDown("up"))
 		{
-			vv = new Vector2(0, 1);
+			moveDir = new Vector2(0, 1);
 			hit = true;
 		}
 		else if (Input.GetKeyDown("down"))
 		{
-			vv = new Vector2(0, -1);
+			moveDir = new Vector2(0, -1);
 			hit = true;
 		}
 		if (!hit)
@@ -246,7 +246,7 @@ public class Game : MonoBehaviour
 
 		// A direction with no spawn slot and no hole slot ends the game instead of moving. The
 		// next key press then restarts the game.
-		if (!lost && spawn[dirToID(vv)] == -1 && spawnHole[dirToID(vv)] == -1)
+		if (!lost && spawn[dirToID(moveDir)] == -1 && spawnHole[dirToID(moveDir)] == -1)
 			lost = true;
 		else
 		{
@@ -271,7 +271,7 @@ public class Game : MonoBehaviour
 			}
 			// theSquares keeps each square's moveResult and moveTo. The animation loop below reads
 			// them after the values have been copied into squares.
-			ReturnInfo theSquares = ShiftGrid(squares, vv);
+			ReturnInfo theSquares = ShiftGrid(squares, moveDir);
 			lost = theSquares.lost;
 			if (lost)
 				return;
@@ -281,22 +281,22 @@ public class Game : MonoBehaviour
 				squares[i].Copy(theSquares.squares[i]);
 			}
 
-			int nn = 0;
-			int nn2 = 0;
-			int nn3 = 0;
+			int ones = 0;
+			int twos = 0;
+			int threes = 0;
 			holeSquare = null;
 
-			int sign = vv.x != 0 ? (int)-vv.x : 1;
-			int sign2 = vv.y != 0 ? (int)-vv.y : 1;
+			int sign = moveDir.x != 0 ? (int)-moveDir.x : 1;
+			int sign2 = moveDir.y != 0 ? (int)-moveDir.y : 1;
 
 			// This uses the same leading-edge order as ShiftGrid, so each result is matched to the
 			// tile that produced it.
-			for (int x = vv.x <= 0 ? 0 : gridSize - 1; x >= 0 && x < gridSize; x += sign)
+			for (int x = moveDir.x <= 0 ? 0 : gridSize - 1; x >= 0 && x < gridSize; x += sign)
 			{
-				for (int y = vv.y <= 0 ? 0 : gridSize - 1; y >= 0 && y < gridSize; y += sign2)
+				for (int y = moveDir.y <= 0 ? 0 : gridSize - 1; y >= 0 && y < gridSize; y += sign2)
 				{
 					Vector2 aVec = new Vector2(x, y);
-					Vector2 bVec = aVec + vv;
+					Vector2 bVec = aVec + moveDir;
 
 					int i = OneDee(aVec);
 					Square oldSquare = theSquares.squares[i];
@@ -344,11 +344,11 @@ public class Game : MonoBehaviour
 						StartCoroutine(AddPoints(oldSquare.points));
 
 					if (newSquare.value == 1)
-						nn++;
+						ones++;
 					if (newSquare.value == 2)
-						nn2++;
+						twos++;
 					if(newSquare.value > 0 && newSquare.value % 3 == 0)
-						nn3++;
+						threes++;
 
 					if (newSquare.value == -5)
 						holeSquare = newSquare;
@@ -359,19 +359,19 @@ public class Game : MonoBehaviour
 				}
 			}
 
-			int spawnID = spawn[dirToID(vv)];
+			int spawnID = spawn[dirToID(moveDir)];
 			if (spawnID == -1)
-				spawnID = spawnHole[dirToID(vv)];
+				spawnID = spawnHole[dirToID(moveDir)];
 
 			Vector2 spawnPos = new Vector2(0, 0);
-			if (vv.x == 0)
+			if (moveDir.x == 0)
 			{
-				spawnPos.y = vv.y <= 0 ? gridSize - 1 : 0;
+				spawnPos.y = moveDir.y <= 0 ? gridSize - 1 : 0;
 				spawnPos.x = spawnID;
 			}
 			else
 			{
-				spawnPos.x = vv.x <= 0 ? gridSize - 1 : 0;
+				spawnPos.x = moveDir.x <= 0 ? gridSize - 1 : 0;
 				spawnPos.y = spawnID;
 			}
 
@@ -389,9 +389,9 @@ public class Game : MonoBehaviour
 				// With one cell left, this spawns 1 or 2 if that value is strictly the rarest,
 				// otherwise 3. saviored stops this from repeating until more than one cell is open
 				// again.
-				if (nn < nn2 && nn < nn3)
+				if (ones < twos && ones < threes)
 					newNum = 1;
-				else if (nn2 < nn && nn2 < nn3)
+				else if (twos < ones && twos < threes)
 					newNum = 2;
 				else
 					newNum = 3;
@@ -407,18 +407,18 @@ public class Game : MonoBehaviour
 				// to 3 arrows can exist.
 				if (numArrows < moves / 100 + 1)
 				{
-					newNum = -dirToID(vv);
+					newNum = -dirToID(moveDir);
 					numArrows++;
 				}
 				else if (GetNext(random) < threshold)
 				{
-					float walls = Random.value;
-					if (walls < 0.04f && moves > 200)
-						squares[j].SetWalls(GetHardWall(vv));
-					else if (walls < 0.1f && moves > 100)
-						squares[j].SetWalls(GetMediumWall(vv));
-					else if (walls < 0.5f && moves > 50)
-						squares[j].SetWalls(GetEasyWall(vv));
+					float wallRoll = Random.value;
+					if (wallRoll < 0.04f && moves > 200)
+						squares[j].SetWalls(GetHardWall(moveDir));
+					else if (wallRoll < 0.1f && moves > 100)
+						squares[j].SetWalls(GetMediumWall(moveDir));
+					else if (wallRoll < 0.5f && moves > 50)
+						squares[j].SetWalls(GetEasyWall(moveDir));
 				}
 				saviored = false;
 			}
@@ -426,29 +426,29 @@ public class Game : MonoBehaviour
 			Tile t = SpawnTile();
 			t.SetSquare(squares[j]);
 			// The tile starts three cells outside the grid and slides in.
-			t.GotoCoords(spawnPos - vv * 3);
+			t.GotoCoords(spawnPos - moveDir * 3);
 			t.MoveToBase();
 
 			if (holeSquare == null)
 			{
 				// If the only free slot was the hole's own exit, the hole is queued and comes back
 				// on a later move.
-				if (spawnID == spawnHole[dirToID(vv)])
+				if (spawnID == spawnHole[dirToID(moveDir)])
 				{
 					queuedHole = true;
 					queuedHoleVal = theSquares.holeValue;
 				}
 				else
 				{
-					if (vv.x == 0)
+					if (moveDir.x == 0)
 					{
-						spawnPos.y = vv.y <= 0 ? gridSize - 1 : 0;
-						spawnPos.x = spawnHole[dirToID(vv)];
+						spawnPos.y = moveDir.y <= 0 ? gridSize - 1 : 0;
+						spawnPos.x = spawnHole[dirToID(moveDir)];
 					}
 					else
 					{
-						spawnPos.x = vv.x <= 0 ? gridSize - 1 : 0;
-						spawnPos.y = spawnHole[dirToID(vv)];
+						spawnPos.x = moveDir.x <= 0 ? gridSize - 1 : 0;
+						spawnPos.y = spawnHole[dirToID(moveDir)];
 					}
 					j = OneDee(spawnPos);
 					squares[j].SetValue(-5);
@@ -457,7 +457,7 @@ public class Game : MonoBehaviour
 					holeSquare = squares[j];
 					t = SpawnTile();
 					t.SetSquare(squares[j]);
-					t.GotoCoords(spawnPos - vv * 3);
+					t.GotoCoords(spawnPos - moveDir * 3);
 					t.MoveToBase();
 				}
 			}
@@ -728,13 +728,13 @@ public class Game : MonoBehaviour
 		{
 			// Each direction is simulated on a copy, so the next key press already knows its spawn
 			// slot and hole slot.
-			ReturnInfo a = ShiftGrid(squares, idToDir(x));
+			ReturnInfo shifted = ShiftGrid(squares, idToDir(x));
 
-			if (a.spawnOptions.Length == 0)
+			if (shifted.spawnOptions.Length == 0)
 				spawn[x] = -1;
 			else
-				spawn[x] = a.spawnOptions[Random.Range(0, a.spawnOptions.Length)];
-			spawnHole[x] = a.holeExit;
+				spawn[x] = shifted.spawnOptions[Random.Range(0, shifted.spawnOptions.Length)];
+			spawnHole[x] = shifted.holeExit;
 
 		}
 	}

@@ -102,9 +102,9 @@ public class HelpMe
 	{
 		return ((Component)trans.Find(name)).GetComponent(type);
 	}
-	public static void Enable(Behaviour Be, bool flag)
+	public static void Enable(Behaviour behaviour, bool flag)
 	{
-		Be.enabled = flag;
+		behaviour.enabled = flag;
 	}
 	/// <summary>
 	/// Recurses only into children that have no renderer, so a child with a renderer is toggled but
@@ -191,9 +191,9 @@ public class HelpMe
 	}
 	public static float GetDiffAngle(Vector2 one, Vector2 two)
 	{
-		Vector2 normalized = one - two;
+		Vector2 diff = one - two;
 		// The result is the angle of one-two in degrees, in -180..180.
-		return Mathf.Atan2(normalized.y, normalized.x) * Mathf.Rad2Deg;
+		return Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
 	}
 	public static Vector2 Vector(float magnitude, float angle)
 	{
@@ -288,23 +288,23 @@ public class HelpMe
 		UnityScript.Lang.Array retVal = new UnityScript.Lang.Array();
 		float dx = Mathf.Abs(x1 - x0);
 		float dy = Mathf.Abs(y1 - y0);
-		int num;
-		int num2;
+		int stepX;
+		int stepY;
 		if (x0 < x1)
 		{
-			num = 1;
+			stepX = 1;
 		}
 		else
 		{
-			num = -1;
+			stepX = -1;
 		}
 		if (y0 < y1)
 		{
-			num2 = 1;
+			stepY = 1;
 		}
 		else
 		{
-			num2 = -1;
+			stepY = -1;
 		}
 		int err = (int)(dx - dy);
 		// Exits only when the current point equals (x1,y1). Both end points are pushed.
@@ -319,12 +319,12 @@ public class HelpMe
 			if (e2 > -dy)
 			{
 				err = (int)(err - dy);
-				x0 += num;
+				x0 += stepX;
 			}
 			if (e2 < dx)
 			{
 				err = (int)(err + dx);
-				y0 += num2;
+				y0 += stepY;
 			}
 		}
 	}

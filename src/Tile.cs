@@ -77,38 +77,38 @@ public class Tile : MonoBehaviour
 			@base.tile = null;
 		}
 		@base = square;
-		float num = 0f;
+		float value = 0f;
 		bool[] newWalls = new bool[5];
-		float num2 = 0f;
+		float holeValue = 0f;
 		if (@base != null)
 		{
-			num = @base.value;
+			value = @base.value;
 			newWalls = @base.walls;
-			num2 = @base.holeValue;
+			holeValue = @base.holeValue;
 			@base.tile = this;
 		}
 
 		// Values of zero or below show no number.
-		this.text.text = (num <= 0f)?string.Empty:(num+string.Empty);
+		this.text.text = (value <= 0f)?string.Empty:(value+string.Empty);
 		// A value or hole value of 100 or more, or a negative hole value, uses the smaller text.
-		float factor = ((num < 100 && num2 >= 0) && num2 < 100) ? 2f : 1.25f;
+		float factor = ((value < 100 && holeValue >= 0) && holeValue < 100) ? 2f : 1.25f;
 		this.text.scale = new Vector3(factor, factor, factor);
 		this.text.color = new Color(0f, 0f, 0f);
 		this.arrowRender.enabled = false;
 		this.holeRender.enabled = false;
 		// -5 marks a hole. Its holeValue is shown white when positive and grey otherwise.
-		if (num == -5)
+		if (value == -5)
 		{
 			this.holeRender.enabled = true;
 			this.text.text = @base.holeValue+string.Empty;
-			this.text.color = (num2 > 0f)?new Color(1f, 1f, 1f):new
+			this.text.color = (holeValue > 0f)?new Color(1f, 1f, 1f):new
 				Color(0.5f, 0.5f, 0.5f);
 		}
-		else if (num < 0)
+		else if (value < 0)
 		{
 			this.arrowRender.enabled = true;
 			// Other negatives are arrows: -1 is 0°, -2 is 90°, -3 is 180° and -4 is 270°.
-			float angle = (-1f - num) * 90f;
+			float angle = (-1f - value) * 90f;
 			Quaternion rot = this.arrow.rotation;
 			Vector3 eulerAngles = rot.eulerAngles;
 			eulerAngles.z = angle;

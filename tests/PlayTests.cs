@@ -5,9 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's jobs, played through the host example's scene and read off its screen.
+/// The game, played through the host example's scene and read off its screen.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	static string Hole(Game game)
 	{
